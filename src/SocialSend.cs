@@ -50,9 +50,10 @@ public class SocialSend : MonoBehaviour
     {
         Debug.Log("Call SocialSend.Awake()");
         // The lookup runs before this object is renamed, so it only finds a copy kept from an
-        // earlier scene load.
+        // earlier scene load; that copy stays the instance.
         if (GameObject.Find ("_SocialSend")) {
             Destroy (this.gameObject);
+            return;
         }
         name = "_SocialSend";
         DontDestroyOnLoad (this.gameObject);

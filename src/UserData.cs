@@ -85,7 +85,7 @@ public class UserData{
 
 	public static void Save(){
 		BeforeSave ();
-		byte[] bytes = msgpack.MsgPackHelper.Pack (instance.data);
+		byte[] bytes = MsgPackHelper.Pack (instance.data);
 			ES2.Save (bytes, SAVE_PATH);
 	}
 
@@ -98,7 +98,7 @@ public class UserData{
 		// With no save yet, data keeps the constructor defaults, with only UniqueKey set.
 		if (ES2.Exists (SAVE_PATH)) {
 			byte[] bytes = ES2.LoadArray<byte>(SAVE_PATH);
-			instance.data = (StoredData) msgpack.MsgPackHelper.UnPack (bytes, typeof(StoredData) );
+			instance.data = (StoredData) MsgPackHelper.UnPack (bytes, typeof(StoredData) );
 		}
 	}
 
