@@ -11,7 +11,7 @@ static class Play {
 	public static readonly StringWriter Out = new StringWriter ();
 	public static readonly string Server = Path.Combine (AppContext.BaseDirectory, "server");
 
-	public static void Start (bool server = true) {
+	public static void Start (bool server = true, float seconds = 4) {
 		Player.Reset ();
 		Console.SetOut (Out);
 		Out.GetStringBuilder ().Clear ();
@@ -22,7 +22,7 @@ static class Play {
 		ZenroTroStartAdData.Masters = new ZenroTroStartAdData [0];
 		Program.SetUpScenes ();
 		SceneManager.LoadScene ("Splash");
-		Run (4);
+		Run (seconds);
 	}
 
 	/// <summary>Starts, then enters a name and plays up to the given scene of the given stage.</summary>
