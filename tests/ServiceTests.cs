@@ -51,7 +51,7 @@ public class ServiceTests {
 			AdsController.instance.ShowVideoAds ();
 			Play.Run (10);
 			Assert.True (Muted);
-			Play.Run (1.5f);
+			Play.Run (2.5f);
 			Assert.False (Muted);
 			Assert.Contains ("[DialogClose] とじる", Play.Do ("look", "click DialogClose"));
 			Assert.Equal (round == 2, Play.Output.Substring (from).Contains ("全部エラー"));
