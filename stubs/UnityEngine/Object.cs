@@ -122,7 +122,7 @@ namespace UnityEngine {
 		Transform parentTransform;
 		public Vector3 localPosition;
 
-		public Transform parent { get { return parentTransform; } set { SetParent (value, true); } }
+		public Transform parent { get { return parentTransform; } }
 
 		/// <summary>World position: the parent's position plus localPosition (no rotation or scale).</summary>
 		public Vector3 position {

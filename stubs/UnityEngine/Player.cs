@@ -44,7 +44,7 @@ namespace UnityEngine {
 			time += dt;
 			frameCount++;
 			Time.deltaTime = dt;
-			MonoBehaviour[] live = Scripts ().Where (b => b.enabled).ToArray ();
+			MonoBehaviour[] live = Scripts ();
 			foreach (MonoBehaviour b in live) {
 				if (!b.started && Alive (b) && b.enabled) {
 					b.started = true;
@@ -73,7 +73,7 @@ namespace UnityEngine {
 
 		static bool Alive (Component c) { return c && c.gameObject.inScene && c.gameObject.activeInHierarchy; }
 
-		static IEnumerable<MonoBehaviour> Scripts () {
+		static MonoBehaviour[] Scripts () {
 			return objects.ToArray ().Where (o => o.activeInHierarchy).SelectMany (o => o.components.OfType<MonoBehaviour> ()).ToArray ();
 		}
 
