@@ -74,7 +74,7 @@ namespace UnityEngine {
 		static bool Alive (Component c) { return c && c.gameObject.inScene && c.gameObject.activeInHierarchy; }
 
 		static MonoBehaviour[] Scripts () {
-			return objects.ToArray ().Where (o => o.activeInHierarchy).SelectMany (o => o.components.OfType<MonoBehaviour> ()).ToArray ();
+			return objects.Where (o => o.activeInHierarchy).SelectMany (o => o.components.OfType<MonoBehaviour> ()).ToArray ();
 		}
 
 		/// <summary>Calls a script's method by name, private ones too; an exception is printed and play goes on.</summary>
@@ -199,11 +199,8 @@ namespace UnityEngine {
 			while (true) {
 				string line;
 				while (lines.TryTake (out line)) {
-					if (line.Trim () == "quit") {
-						Command (line);
-						return;
-					}
 					Command (line);
+					if (line.Trim () == "quit") return;
 				}
 				if (lines.IsCompleted) {
 					Command ("quit");
@@ -254,10 +251,7 @@ namespace UnityEngine {
 			object arg = call.Length > 1 ? (object)int.Parse (call [1]) : null;
 			for (Transform t = target.transform; t != null; t = t.parent) {
 				foreach (MonoBehaviour b in t.gameObject.components.OfType<MonoBehaviour> ().ToArray ()) {
-					if (FindMethod (b.GetType (), call [0], arg == null ? 0 : 1) != null) {
-						Call (b, call [0], arg);
-						return;
-					}
+					if (Call (b, call [0], arg)) return;
 				}
 			}
 		}
