@@ -17,10 +17,11 @@ public class LocalNotificationManager : MonoBehaviour
 	
 	void Awake()
 	{
-		// Only one controller survives scene loads; a second copy destroys its own object, yet
-		// still renames itself and takes over instance.
+		// Only one controller survives scene loads; a second copy destroys its own object and the
+		// kept one stays the instance.
 		if (GameObject.Find("_LocalNotificationController")) {
 			Destroy(this.gameObject);
+			return;
 		}
 		this.name = "_LocalNotificationController";
 		DontDestroyOnLoad(gameObject);	

@@ -52,6 +52,7 @@ public class Screenshot : MonoBehaviour {
 	IEnumerator WaitForHideTest (){
 		//黒バー回避のため一回停止
 		yield return null;
+		Capturing = false;
 	}
 
 	/// <summary>

@@ -124,8 +124,8 @@ public class UserData{
 				// One slot per scene number at index scene - 1. The size is the highest scene
 				// number, not the row count.
 				instance.data.sceneComp[cnt] = new int[TextManageData.GetSceneLength (cnt + 1)];
-				cnt++;
 			}
+			cnt++;
 		}
 		instance.data.textManageProgress = 0;
 		instance.data.storyComplete = false;

@@ -19,6 +19,12 @@ public class DataTests {
 		UserData.Load ();
 		Assert.Equal (new object[] { 2, 3, 1, "美咲" }, new object[] { UserData.instance.data.stage, UserData.instance.data.scene, UserData.instance.data.sceneComp [1] [2], UserData.instance.data.userName });
 
+		TextManageData[] kept = TextManageData.Masters;
+		TextManageData.Masters = kept.Where (m => m.stage != 2).ToArray ();
+		UserData.ResetData ();
+		TextManageData.Masters = kept;
+		Assert.Equal (3, UserData.instance.data.sceneComp [2].Length);
+
 		MsgPackHelper.Save ("stages", new[] { 4, 5 });
 		Assert.Equal (new[] { 4, 5 }, MsgPackHelper.Load ("stages", typeof(int[])));
 		Assert.Null (MsgPackHelper.Load ("missing", typeof(int[])));

@@ -119,6 +119,9 @@ public class ServiceTests {
 	[Fact]
 	public void LeavingSchedulesComebackNotificationsAndReturningCancelsThem () {
 		Play.Start ();
+		SceneManager.LoadScene ("Splash");
+		Play.Run (0.1f);
+		Assert.True (LocalNotificationManager.instance);
 		UserData.instance.data.justClear = true;
 		Play.Do ("pause");
 		var scheduled = AndroidNotifications.scheduled;
