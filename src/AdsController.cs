@@ -439,28 +439,28 @@ public class AdsController : MonoBehaviour {
 
 	public void ShowNativeLargeWide () {
 
-		if ((bool)NativeLargeWide) {
+		if (NativeLargeWide) {
 			NativeLargeWide.SetActive(true);
 		}
 	}
 
 	public void HideNativeLargeWide () {
 
-		if ((bool)NativeLargeWide) {
+		if (NativeLargeWide) {
 			NativeLargeWide.SetActive(false);
 		}
 	}
 
 	public void ShowNativeTextOnly () {
 
-		if ((bool)NativeTextOnly) {
+		if (NativeTextOnly) {
 			NativeTextOnly.SetActive(true);
 		}
 	}
 
 	public void HideNativeTextOnly () {
 
-		if ((bool) NativeTextOnly) {
+		if (NativeTextOnly) {
 			NativeTextOnly.SetActive(false);
 		}
 	}

@@ -10,7 +10,7 @@ public class StageSelectButton : MonoBehaviour {
 	public void OnClick(){
 		// Opens the stage select screen under Main's UI root and shows an interstitial along with
 		// it.
-		GameObject tmpobject = Instantiate(Resources.Load<GameObject>("StageSelectScreen")) as GameObject;
+		GameObject tmpobject = Instantiate(Resources.Load<GameObject>("StageSelectScreen"));
 		tmpobject.transform.SetParent (Main.instance.uiroot.GetComponent<Transform>(), false);
 		tmpobject.name = "StageSelectScreen";
 		//広告表示

@@ -47,7 +47,7 @@ public class StartMenuScreen : MonoBehaviour {
 	}
 
 	public void OnClickStageSelectButton(){
-		GameObject tmpobject = Instantiate(Resources.Load<GameObject>("StageSelectScreen")) as GameObject;
+		GameObject tmpobject = Instantiate(Resources.Load<GameObject>("StageSelectScreen"));
 		tmpobject.transform.SetParent (gameObject.transform.parent, false);
 		tmpobject.name = "StageSelectScreen";
 		//広告表示
