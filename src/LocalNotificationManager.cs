@@ -1,6 +1,5 @@
 using UnityEngine;
 using Area730.Notifications;
-using System;
 
 public class LocalNotificationManager : MonoBehaviour
 {
@@ -107,14 +106,11 @@ public class LocalNotificationManager : MonoBehaviour
 		labelSeq = labelSeq + 1;
 		//最大数を超えているかチェックし、まだの場合のみ処理
 		if(labelSeq < maxNotification){
-			int id = labelSeq;
 			string title = "いつ死にますか";
-			string message = text;
-			TimeSpan delay = new TimeSpan(0,0,0);			
 			// Converts seconds to milliseconds for setDelay, e.g. 259200 becomes 259200000.
 			setsec = setsec * setSecMultiply;
 			
-			builder = new NotificationBuilder(id,title,message);
+			builder = new NotificationBuilder(labelSeq,title,text);
 			builder.setAlertOnlyOnce(true)
 				.setDelay(setsec)
 				.setSmallIcon("icon_144")
