@@ -298,14 +298,14 @@ public class AdsController : MonoBehaviour {
 
 		foreach (var item in loaders) {
 
-			bool h = true;
+			bool notFailed = true;
 			for (int i = 0; i < errorVideoIds.Count; i++) {
 				if (item.id == errorVideoIds [i]) {
-					h = false;
+					notFailed = false;
 				}
 			}
 
-			if (h) {
+			if (notFailed) {
 				cangetVideoIds.Add (item.id);
 			}
 		}
